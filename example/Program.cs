@@ -10,7 +10,7 @@ var events = Scene.EventSystems();
 Console.WriteLine($"EventSystems: {events.Length}, forced active: {events[0].GetComponent<StandaloneInputModule>().forceModuleActive}");
 
 var mask = Scene.ClickMask(true);
-Console.WriteLine($"Click taken, transparent side: {mask.IsRaycastLocationValid(new(85, 95), null)}, opaque side: {mask.IsRaycastLocationValid(new(95, 95), null)}");
+Console.WriteLine($"Click taken, transparent side: {mask.IsRaycastLocationValid(new(95, 100), null)}, opaque side: {mask.IsRaycastLocationValid(new(105, 100), null)}");
 
 var timer = Scene.DailyLevel(3000);
 for (int frame = 0; frame < 5; frame++, Thread.Sleep(1000))
@@ -31,7 +31,7 @@ public static class Scene
 		return UnityEngine.Object.FindObjectsOfType<EventSystem>();
 	}
 
-	// Its pivot is its top-right corner, as the click mask expects; its sprite is opaque on the right.
+	// Its pivot is its centre; its sprite is opaque on the right.
 	public static AlphaButtonClickMask ClickMask(bool readable)
 	{
 		var texture = new Texture2D(2, 1);
@@ -39,7 +39,7 @@ public static class Scene
 		texture.Apply(false, !readable);
 		var button = new GameObject("Button");
 		var rect = button.AddComponent<RectTransform>();
-		(rect.position, rect.sizeDelta, rect.pivot) = (new(100, 100, 0), new(20, 10), new(1, 1));
+		(rect.position, rect.sizeDelta) = (new(100, 100, 0), new(20, 10));
 		button.AddComponent<Image>().sprite = new() { texture = texture, rect = new(0, 0, 2, 1) };
 		var mask = button.AddComponent<AlphaButtonClickMask>();
 		button.SendMessage("Start");

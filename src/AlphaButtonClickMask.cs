@@ -36,9 +36,8 @@ public class AlphaButtonClickMask : MonoBehaviour, ICanvasRaycastFilter
 		Vector2 localPositionInRect;
 		RectTransformUtility.ScreenPointToLocalPointInRectangle (_image.rectTransform, sp, eventCamera, out localPositionInRect);
 		
-		// Adding 1 maps a pivot-relative range of [-size, 0] to [0, 1]. For example, local x =
-		// -width/2 gives 0.5.
-		Vector2 normalisedPixelPosition= new Vector2(1f+ localPositionInRect.x/_image.rectTransform.rect.width, 1f+ localPositionInRect.y/_image.rectTransform.rect.height);
+		// Adding the pivot maps the pivot-relative point to [0, 1] across the rect.
+		Vector2 normalisedPixelPosition= new Vector2(_image.rectTransform.pivot.x+ localPositionInRect.x/_image.rectTransform.rect.width, _image.rectTransform.pivot.y+ localPositionInRect.y/_image.rectTransform.rect.height);
 		
 		Vector2 localpos= new Vector2(_image.sprite.rect.x+ normalisedPixelPosition.x*_image.sprite.rect.width, _image.sprite.rect.y+ normalisedPixelPosition.y*_image.sprite.rect.height);
 

@@ -13,8 +13,8 @@ public class ScriptTests
 	public void ClickMaskTakesOnlyOpaqueClicksAndLogsAnUnreadableTexture()
 	{
 		var mask = Scene.ClickMask(true);
-		Assert.False(mask.IsRaycastLocationValid(new(85, 95), null));
-		Assert.True(mask.IsRaycastLocationValid(new(95, 95), null));
+		Assert.False(mask.IsRaycastLocationValid(new(95, 100), null));
+		Assert.True(mask.IsRaycastLocationValid(new(105, 100), null));
 
 		var (stderr, error) = (Console.Error, new StringWriter());
 		Console.SetError(error);
