@@ -22,7 +22,6 @@ namespace UnityEngine
 		public GameObject(string name) { }
 		public Transform transform => GetComponent<Transform>() ?? AddComponent<Transform>();
 		public T GetComponent<T>() => m_Components.OfType<T>().FirstOrDefault();
-		public Component GetComponent(Type type) => m_Components.FirstOrDefault(type.IsInstanceOfType);
 		public void SetActive(bool value) => activeSelf = value;
 
 		public T AddComponent<T>() where T : Component, new()

@@ -16,7 +16,7 @@ namespace UnityStandardAssets.Water
         
         public void Start()
         {
-            m_WaterBase = (WaterBase) gameObject.GetComponent(typeof(WaterBase));
+            m_WaterBase = GetComponent<WaterBase>();
         }
 
         public void Update()
@@ -25,7 +25,7 @@ namespace UnityStandardAssets.Water
             // use.
             if (!m_WaterBase)
             {
-                m_WaterBase = (WaterBase) gameObject.GetComponent(typeof(WaterBase));
+                m_WaterBase = GetComponent<WaterBase>();
             }
 
             // Written to the shared material, so every renderer using that material gets the same
