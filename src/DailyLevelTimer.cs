@@ -64,7 +64,7 @@ public class DailyLevelTimer : MonoBehaviour {
 			}
 			else
 			{
-				_inactiveBtnTxt.text = string.Empty + _dailyLevelBtnString;
+				_inactiveBtnTxt.text = _dailyLevelBtnString;
 			}
 		}
 	}
@@ -82,15 +82,15 @@ public class DailyLevelTimer : MonoBehaviour {
 
 		// If the clock is earlier than the stored time, the unsigned difference wraps to a huge
 		// value and the level reads as ready.
-		ulong curTime = now - _lastDailyLevelPlayedTime;
+		ulong elapsedTicks = now - _lastDailyLevelPlayedTime;
 		
 		// Ticks are 100 ns each, so dividing by 10,000 gives milliseconds. For example, 10,000,000
 		// ticks becomes 1000 ms.
-		ulong elaspedTime = curTime / 1000 / 10;
+		ulong elapsedTime = elapsedTicks / 1000 / 10;
 
 		// _waitTime is in milliseconds and timeLeft is in seconds. For example, 86,400,000 ms with
 		// 1000 ms elapsed leaves 86,399 s.
-		float timeLeft = (_waitTime - (float)elaspedTime) / 1000.0f;
+		float timeLeft = (_waitTime - elapsedTime) / 1000.0f;
 		
 		// The level is ready only when timeLeft is strictly below zero.
 		if(timeLeft < 0)
