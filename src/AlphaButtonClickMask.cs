@@ -39,12 +39,12 @@ public class AlphaButtonClickMask : MonoBehaviour, ICanvasRaycastFilter
 		// Adding the pivot maps the pivot-relative point to [0, 1] across the rect.
 		Vector2 normalisedPixelPosition= new Vector2(_image.rectTransform.pivot.x+ localPositionInRect.x/_image.rectTransform.rect.width, _image.rectTransform.pivot.y+ localPositionInRect.y/_image.rectTransform.rect.height);
 		
-		Vector2 localpos= new Vector2(_image.sprite.rect.x+ normalisedPixelPosition.x*_image.sprite.rect.width, _image.sprite.rect.y+ normalisedPixelPosition.y*_image.sprite.rect.height);
+		Vector2 texturePosition= new Vector2(_image.sprite.rect.x+ normalisedPixelPosition.x*_image.sprite.rect.width, _image.sprite.rect.y+ normalisedPixelPosition.y*_image.sprite.rect.height);
 
-		localpos.x/= _image.sprite.texture.width;
-		localpos.y/= _image.sprite.texture.height;
+		texturePosition.x/= _image.sprite.texture.width;
+		texturePosition.y/= _image.sprite.texture.height;
 
 		// Clicks count only where sampled alpha exceeds 0.1.
-		return _image.sprite.texture.GetPixelBilinear(localpos.x, localpos.y).a > 0.1f;	
+		return _image.sprite.texture.GetPixelBilinear(texturePosition.x, texturePosition.y).a > 0.1f;	
 	}
 }
